@@ -231,7 +231,7 @@ namespace VelreRa
 				case IOShutDownEnum.Logoff:
 					MyLogOffChecked.Checked = true;
 					break;
-				case IOShutDownEnum.PowerOff:
+				case IOShutDownEnum.PowerHibernate:
 					MyPowerHibernateChecked.Checked = true;
 					break;
 				case IOShutDownEnum.Reboot:

@@ -1,0 +1,13 @@
+using System;
+
+namespace VelreRa
+{
+	static class Program
+	{
+		[STAThread]
+		static void Main()
+		{
+			VelreRaWindow.Run();
+		}
+	}
+}
