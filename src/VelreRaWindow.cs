@@ -261,7 +261,6 @@ namespace VelreRa
 				MyMainControl.OpenEvent += new TDMainFrameControl.OpenHandle(MainControl_OpenEvent);
 				MyWindow.Device.UseModal = true;
 			}
-			MyWindow.Show();
 		}
 
 		private void InstallSetting()
@@ -597,7 +596,7 @@ namespace VelreRa
 			{
 				MyTimeShutdownWindow = new VelreRaWindow();
 				MyTimeShutdownWindow.MyWindow.KeepAlive = true;
-				MyTimeShutdownWindow.Install();
+				MyTimeShutdownWindow.Install(new TDCommandLine());
 			}
 
 			if (MyTimeShutdownWindow.MyWindow.ShowDialog() == DialogResult.OK)
@@ -657,6 +656,7 @@ namespace VelreRa
 					VelreRaWindow MyWindow = new VelreRaWindow();
 					MyWindow.MyWindow.KeepAlive = true;
 					MyWindow.Install(Command);
+					MyWindow.MyWindow.Show();
 					// Runs the message loop with no main form. The process keeps going while the
 					// window is hidden and ends only at Application.Exit. Global settings are
 					// saved after that.

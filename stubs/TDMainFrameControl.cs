@@ -54,6 +54,7 @@ namespace TDDraw
 				MyButtons[i] = b;
 				Controls.Add(b);
 			}
+			MyToolTip.ShowAlways = true;
 			MyUse = new bool[] { UseButtonHelp, UseButtonApply, UseButtonMinimum, UseButtonMaximum };
 			MyMainImage.SizeMode = PictureBoxSizeMode.CenterImage;
 			MyMainImage.Click += (s, e) =>

@@ -114,6 +114,7 @@ public class JobTests
 			Act();
 		});
 		VelreRaWindow.Run();
+		Window.Dispose();
 		if (MyError != null)
 		{
 			throw new Exception("In the window", MyError);
@@ -375,6 +376,7 @@ public class JobTests
 			Window.Close();
 		});
 		Assert.False(VelreRaWindow.ShowDialog());
+		Window.Dispose();
 		Assert.Null(MyError);
 	}
 }
