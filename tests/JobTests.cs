@@ -114,7 +114,7 @@ public class JobTests
 			Act();
 		});
 		VelreRaWindow.Run();
-		Window.Dispose();
+		Window?.Dispose();
 		if (MyError != null)
 		{
 			throw new Exception("In the window", MyError);
@@ -376,7 +376,7 @@ public class JobTests
 			Window.Close();
 		});
 		Assert.False(VelreRaWindow.ShowDialog());
-		Window.Dispose();
+		Window?.Dispose();
 		Assert.Null(MyError);
 	}
 }
