@@ -66,16 +66,16 @@ namespace TDDraw
 		public static void LoadModule(Type Module, string Language)
 		{
 			SetLanguage(Module, Language);
-			XElement m = MyRoot.Elements("Module").FirstOrDefault(e => (string)e.Attribute("Name") == Module.Name);
-			if (m == null)
+			XElement[] l = MyRoot.Elements("Module").Where(e => (string)e.Attribute("Name") == Module.Name).Elements("Language").ToArray();
+			XElement Texts = l.FirstOrDefault(e => (string)e.Attribute("Name") == Language) ?? l.FirstOrDefault(e => (string)e.Attribute("Name") == (string)MyRoot.Attribute("Default"));
+			if (Texts == null)
 			{
 				return;
 			}
-			XElement l = m.Elements("Language").FirstOrDefault(e => (string)e.Attribute("Name") == Language) ?? m.Elements("Language").FirstOrDefault(e => (string)e.Attribute("Name") == (string)MyRoot.Attribute("Default"));
 			foreach (PropertyInfo p in GetTexts(Module))
 			{
 				string[] t = (string[])p.GetValue(null);
-				foreach (XElement e in l == null ? Enumerable.Empty<XElement>() : l.Elements(p.Name).Elements("Text"))
+				foreach (XElement e in Texts.Elements(p.Name).Elements("Text"))
 				{
 					int i = (int)e.Attribute("Index");
 					if (i < t.Length)
