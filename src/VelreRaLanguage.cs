@@ -70,48 +70,43 @@ namespace VelreRa
 				array = new string[20];
 				VelreRaLanguage.MyTimeShutdownWindowText = array;
 			}
-			string text = VelreRaLanguage.MyTwoLetterISOLanguageName;
-			string text2 = text;
 			// Only the exact lowercase code "de" selects German; null or any other value falls
 			// through to English.
-			if (text != null && text2 == "de")
+			if (VelreRaLanguage.MyTwoLetterISOLanguageName == "de")
 			{
 				//translate to German if that's the current language
-				array[0] = "Zeitsteuerung";
-				array[1] = "Das Programm kann nicht gestartet werden.";
-				array[2] = "Die Privilegien zum Herunterfahren wurden nicht installiert.";
-				array[3] = "Starten";
-				array[4] = "Anhalten";
-				array[5] = "Programm beenden";
-				array[6] = "Starten";
-				array[7] = "Anhalten";
-				array[8] = "Anzeigen";
-				array[9] = "Beenden";
-				array[10] = "Minuten";
-				array[11] = "Benutzer abmelden";
-				array[12] = "Herunterfahren";
-				array[13] = "Neu starten";
-				array[14] = "Energie sparen";
+				array[TimeShutdownWindowTitel] = "Zeitsteuerung";
+				array[TimeShutdownWindowMessageInstallError] = "Das Programm kann nicht gestartet werden.";
+				array[TimeShutdownWindowMessageInstallErrorTip] = "Die Privilegien zum Herunterfahren wurden nicht installiert.";
+				array[TimeShutdownWindowToolTipRun] = "Starten";
+				array[TimeShutdownWindowToolTipStop] = "Anhalten";
+				array[TimeShutdownWindowToolTipExit] = "Programm beenden";
+				array[TimeShutdownWindowTaskMenuRun] = "Starten";
+				array[TimeShutdownWindowTaskMenuStop] = "Anhalten";
+				array[TimeShutdownWindowTaskMenuShow] = "Anzeigen";
+				array[TimeShutdownWindowTaskMenuExit] = "Beenden";
+				array[TimeShutdownWindowColumnMinutes] = "Minuten";
+				array[TimeShutdownWindowCheckedLogOff] = "Benutzer abmelden";
+				array[TimeShutdownWindowCheckedShutdown] = "Herunterfahren";
+				array[TimeShutdownWindowCheckedReboot] = "Neu starten";
+				array[TimeShutdownWindowCheckedPowerHibernate] = "Energie sparen";
 				return;
 			}
-			array[0] = "TimeShutdown";
-			array[1] = "The program can not be started.";
-			array[2] = "The shutdown privileges were not installed.";
-			array[3] = "Start";
-			array[4] = "Stop";
-			array[5] = "Exit program";
-			array[6] = "Start";
-			array[7] = "Stop";
-			array[8] = "Show";
-			array[9] = "Exit";
-			array[10] = "Minutes";
-			array[11] = "Log out user";
-			array[12] = "Shut down";
-			array[13] = "Restart";
-			array[14] = "Save energy";
-		}
-		public VelreRaLanguage()
-		{
+			array[TimeShutdownWindowTitel] = "TimeShutdown";
+			array[TimeShutdownWindowMessageInstallError] = "The program can not be started.";
+			array[TimeShutdownWindowMessageInstallErrorTip] = "The shutdown privileges were not installed.";
+			array[TimeShutdownWindowToolTipRun] = "Start";
+			array[TimeShutdownWindowToolTipStop] = "Stop";
+			array[TimeShutdownWindowToolTipExit] = "Exit program";
+			array[TimeShutdownWindowTaskMenuRun] = "Start";
+			array[TimeShutdownWindowTaskMenuStop] = "Stop";
+			array[TimeShutdownWindowTaskMenuShow] = "Show";
+			array[TimeShutdownWindowTaskMenuExit] = "Exit";
+			array[TimeShutdownWindowColumnMinutes] = "Minutes";
+			array[TimeShutdownWindowCheckedLogOff] = "Log out user";
+			array[TimeShutdownWindowCheckedShutdown] = "Shut down";
+			array[TimeShutdownWindowCheckedReboot] = "Restart";
+			array[TimeShutdownWindowCheckedPowerHibernate] = "Save energy";
 		}
 	}
 }
