@@ -72,7 +72,7 @@ namespace VelreRa
 			// it.
 			InstallMain();
 
-			MyWindow = new TDWindowUser(MyLanguage[0]);
+			MyWindow = new TDWindowUser(MyLanguage[VelreRaLanguage.TimeShutdownWindowTitel]);
 			MyWindow.ShowInTaskbar = true;
 			MyWindow.Icon = Properties.Resources.IconTimeShutdownWindow;
 			MyWindow.Device.MainControl = MyMainControl;
@@ -94,8 +94,8 @@ namespace VelreRa
 			MyMainControl.MainImage = TDGlobalSetting.ZoomImage(Properties.Resources.ImageSoftwareSmall, Properties.Resources.ImageSoftwareMiddle, Properties.Resources.ImageSoftwareLarge, 120, 29);
 			MyMainControl.MainImageMode = TDDrawMode.Mean;
 			MyMainControl.AddToolEmpty();
-			MyToolRun = MyMainControl.AddToolImageButton(true, false, Symbol_Run, Symbol_Run, MyLanguage[3]);
-			MyToolExit = MyMainControl.AddToolImageButton(true, false, Symbol_Exit, Symbol_Exit, MyLanguage[5]);
+			MyToolRun = MyMainControl.AddToolImageButton(true, false, Symbol_Run, Symbol_Run, MyLanguage[VelreRaLanguage.TimeShutdownWindowToolTipRun]);
+			MyToolExit = MyMainControl.AddToolImageButton(true, false, Symbol_Exit, Symbol_Exit, MyLanguage[VelreRaLanguage.TimeShutdownWindowToolTipExit]);
 
 			// Must run before the size calculation, which uses MyPanelMinimumSize.
 			InstallPanel();
@@ -113,7 +113,7 @@ namespace VelreRa
 			MyColumn = new TDColumnControl();
 			MyColumn.UseMultiUnselected = true;
 			MyColumn.SelectEvent += new TDColumnControl.ClickHandler(Column_SelectEvent);
-			MyColumn.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.NoBorder, MyLanguage[10], null));
+			MyColumn.AddColumnItem(new TDColumnItem(TDColumnStyleFlags.NoBorder, MyLanguage[VelreRaLanguage.TimeShutdownWindowColumnMinutes], null));
 			int i;
 			for (i = 0; i < MyTimeArray.Length; i++)
 			{
@@ -130,16 +130,16 @@ namespace VelreRa
 			MyMinutesValue.Index = Value_Minutes;
 			MyMinutesValue.UsePressEnter = false;
 
-			MyLogOffChecked = new TDCheckedControl(true, false, TDControlStyle.RoundBorder, MyLanguage[11], null);
+			MyLogOffChecked = new TDCheckedControl(true, false, TDControlStyle.RoundBorder, MyLanguage[VelreRaLanguage.TimeShutdownWindowCheckedLogOff], null);
 			MyLogOffChecked.ChangedEvent += new TDCheckedControl.ChangedHandler(Checked_ChangedEvent);
 			MyLogOffChecked.Index = Checked_LogOff;
-			MyPowerHibernateChecked = new TDCheckedControl(true, false, TDControlStyle.RoundBorder, MyLanguage[14], null);
+			MyPowerHibernateChecked = new TDCheckedControl(true, false, TDControlStyle.RoundBorder, MyLanguage[VelreRaLanguage.TimeShutdownWindowCheckedPowerHibernate], null);
 			MyPowerHibernateChecked.ChangedEvent += new TDCheckedControl.ChangedHandler(Checked_ChangedEvent);
 			MyPowerHibernateChecked.Index = Checked_PowerHibernate;
-			MyRebootChecked = new TDCheckedControl(true, false, TDControlStyle.RoundBorder, MyLanguage[13], null);
+			MyRebootChecked = new TDCheckedControl(true, false, TDControlStyle.RoundBorder, MyLanguage[VelreRaLanguage.TimeShutdownWindowCheckedReboot], null);
 			MyRebootChecked.ChangedEvent += new TDCheckedControl.ChangedHandler(Checked_ChangedEvent);
 			MyRebootChecked.Index = Checked_Reboot;
-			MyShutdownChecked = new TDCheckedControl(true, false, TDControlStyle.RoundBorder, MyLanguage[12], null);
+			MyShutdownChecked = new TDCheckedControl(true, false, TDControlStyle.RoundBorder, MyLanguage[VelreRaLanguage.TimeShutdownWindowCheckedShutdown], null);
 			MyShutdownChecked.ChangedEvent += new TDCheckedControl.ChangedHandler(Checked_ChangedEvent);
 			MyShutdownChecked.Index = Checked_Shutdown;
 
@@ -191,13 +191,13 @@ namespace VelreRa
 		private void InstallTaskSymbol()
 		{
 			MyTaskMenuItemRun = new ToolStripMenuItem();
-			MyTaskMenuItemRun.Text = MyLanguage[6];
+			MyTaskMenuItemRun.Text = MyLanguage[VelreRaLanguage.TimeShutdownWindowTaskMenuRun];
 			MyTaskMenuItemRun.Click += new EventHandler(TaskMenuItemRun_Click);
 			MyTaskMenuItemShow = new ToolStripMenuItem();
-			MyTaskMenuItemShow.Text = MyLanguage[8];
+			MyTaskMenuItemShow.Text = MyLanguage[VelreRaLanguage.TimeShutdownWindowTaskMenuShow];
 			MyTaskMenuItemShow.Click += new EventHandler(TaskMenuItemShow_Click);
 			MyTaskMenuItemExit = new ToolStripMenuItem();
-			MyTaskMenuItemExit.Text = MyLanguage[9];
+			MyTaskMenuItemExit.Text = MyLanguage[VelreRaLanguage.TimeShutdownWindowTaskMenuExit];
 			MyTaskMenuItemExit.Click += new EventHandler(TaskMenuItemExit_Click);
 			MyTaskMenu = new ContextMenuStrip();
 			MyTaskMenu.Items.Add(MyTaskMenuItemRun);
@@ -289,8 +289,8 @@ namespace VelreRa
 				// Puts back the chosen time after the countdown has lowered the displayed value.
 				MyMinutesValue.Value = MyMinutes;
 				MyToolRun.Symbol = Symbol_Run;
-				MyToolRun.TipText = MyLanguage[3];
-				MyTaskMenuItemRun.Text = MyLanguage[6];
+				MyToolRun.TipText = MyLanguage[VelreRaLanguage.TimeShutdownWindowToolTipRun];
+				MyTaskMenuItemRun.Text = MyLanguage[VelreRaLanguage.TimeShutdownWindowTaskMenuRun];
 				MyMainControl.UpdateToolClip();
 				EnabledControl(true);
 			}
@@ -301,8 +301,8 @@ namespace VelreRa
 				MyTimeTick = IOTime.MilliTicks;
 				MyTimer.Enabled = true;
 				MyToolRun.Symbol = Symbol_Stop;
-				MyToolRun.TipText = MyLanguage[4];
-				MyTaskMenuItemRun.Text = MyLanguage[7];
+				MyToolRun.TipText = MyLanguage[VelreRaLanguage.TimeShutdownWindowToolTipStop];
+				MyTaskMenuItemRun.Text = MyLanguage[VelreRaLanguage.TimeShutdownWindowTaskMenuStop];
 				MyMainControl.UpdateToolClip();
 				// Inputs are disabled while running, so the action and the time cannot change
 				// mid-countdown.
@@ -320,7 +320,8 @@ namespace VelreRa
 			MyTaskMenu.Visible = false;
 			// Hiding the tray icon before disposing it removes it from the notification area at
 			// once.
-			MyTaskIcon.Visible = false; MyTaskMenu.Dispose();
+			MyTaskIcon.Visible = false;
+			MyTaskMenu.Dispose();
 			MyTaskIcon.Dispose();
 			MyTaskMenu = null;
 			MyTaskIcon = null;
@@ -518,8 +519,7 @@ namespace VelreRa
 
 		private void Value_ValueEvent(TDValueControl Sender, object Value)
 		{
-			int v = Sender.Index;
-			switch (v)
+			switch (Sender.Index)
 			{
 				case Value_Minutes:
 					ValueMinutes((int)Value);
@@ -529,8 +529,7 @@ namespace VelreRa
 
 		private void Checked_ChangedEvent(TDCheckedControl Sender, bool Checked)
 		{
-			int v = Sender.Index;
-			switch (v)
+			switch (Sender.Index)
 			{
 				case Checked_LogOff:
 					CheckedLogOff(Checked);
@@ -649,14 +648,14 @@ namespace VelreRa
 				// icon is created.
 				if (IOShutDown.RunPrivilege() == false)
 				{
-					TDMessageLineWindow.ShowError(VelreRaLanguage.TimeShutdownWindowText[1], VelreRaLanguage.TimeShutdownWindowText[2]);
+					TDMessageLineWindow.ShowError(VelreRaLanguage.TimeShutdownWindowText[VelreRaLanguage.TimeShutdownWindowMessageInstallError], VelreRaLanguage.TimeShutdownWindowText[VelreRaLanguage.TimeShutdownWindowMessageInstallErrorTip]);
 				}
 				else
 				{
-					VelreRaWindow MyWindow = new VelreRaWindow();
-					MyWindow.MyWindow.KeepAlive = true;
-					MyWindow.Install(Command);
-					MyWindow.MyWindow.Show();
+					VelreRaWindow Window = new VelreRaWindow();
+					Window.MyWindow.KeepAlive = true;
+					Window.Install(Command);
+					Window.MyWindow.Show();
 					// Runs the message loop with no main form. The process keeps going while the
 					// window is hidden and ends only at Application.Exit. Global settings are
 					// saved after that.
