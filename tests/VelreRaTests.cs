@@ -10,9 +10,10 @@ using TDDrawUser;
 using VelreRa;
 using Xunit;
 
-// Each test runs a job as the program joins it: VelreRaWindow.Run() (or ShowDialog()) with a
-// settings file beside the tests, driving the controls as the user's mouse and keys do.
-public class JobTests
+// Each test runs one use of the program as the program joins it: VelreRaWindow.Run() (or
+// ShowDialog()) with a settings file beside the tests, driving the controls as the user's mouse
+// and keys do.
+public class VelreRaTests
 {
 	static string Dir = AppDomain.CurrentDomain.BaseDirectory;
 	static string SettingFile = Path.Combine(Dir, "TDSetting.xml");
